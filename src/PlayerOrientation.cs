@@ -12,7 +12,7 @@ public class PlayerOrientation : MonoBehaviour {
 	float lerp;
 	Transform gravity;
 	Quaternion startRot;
-	CameraOrbit camScript;
+	CameraOrbitCopy camScript;
 	float rollAxis;
 	bool isX;
 	bool active;
@@ -21,7 +21,7 @@ public class PlayerOrientation : MonoBehaviour {
 	void Start () {
 		player=GameObject.Find("Player");
 		script = player.GetComponent<BoxGravity>();
-		camScript = Camera.main.GetComponent<CameraOrbit>();
+		camScript = Camera.main.GetComponent<CameraOrbitCopy>();
 	}
 
 	void Update () {
