@@ -85,10 +85,12 @@ public class Obstacle : MonoBehaviour {
 		case("Friend"):
 			CubeInfo fInfo = gameObject.GetComponent<CubeInfo> ();
 			HP = fInfo.HP;
+			gameObject.GetComponent<Light> ().intensity = LightIntensity;
 			break;
 		case("Enemy"):
 			CubeInfo eInfo= gameObject.GetComponent<CubeInfo> ();
 			HP = eInfo.HP;
+			gameObject.GetComponent<Light> ().intensity = LightIntensity;
 			break;
 		default:
 			// Untagged objects use 30, giving a scale factor of 1.

@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The stand-in's scene is static: tests run one at a time, each from a fresh scene.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public abstract class SceneTest {
+	protected SceneTest () {
+		Host.Reset ();
+	}
+
+	protected static Vector3 V (float x, float y, float z) => new Vector3 (x, y, z);
+
+	protected static GameObject Make (string name, string tag, Vector3 at, params Type[] parts) {
+		GameObject g = new GameObject (name, parts) { tag = tag };
+		g.transform.position = at;
+		return g;
+	}
+
+	// A blank prefab under its path, tagged with its own name.
+	protected static GameObject Asset (string path, params Type[] parts) {
+		GameObject g = Make (path, path, V (0, 0, 0), parts);
+		Host.RegisterAsset (path, g);
+		return g;
+	}
+
+	protected static GameObject Box (Vector3 at, Quaternion rotation) {
+		GameObject box = Make ("Box", "BoxGravity", at, typeof (BoxCollider));
+		box.GetComponent<BoxCollider> ().isTrigger = true;
+		box.transform.localScale = V (10, 10, 10);
+		box.transform.rotation = rotation;
+		return box;
+	}
+
+	// The player at the origin, under a camera 5 units behind it that looks along +Z.
+	protected static GameObject Pilot () {
+		Make ("Camera", "MainCamera", V (0, 0, -5), typeof (Camera));
+		return Make ("Player", "Friend", V (0, 0, 0), typeof (Player), typeof (CubeInfo), typeof (Rigidbody), typeof (AudioSource));
+	}
+
+	protected static void Run (float seconds) {
+		for (int i = 0; i < Math.Round (seconds / 0.02f); i++)
+			Host.Frame (0.02f);
+	}
+
+	protected static int Count (string tag) => GameObject.FindGameObjectsWithTag (tag).Length;
+
+	protected static void Near (Vector3 expected, Vector3 actual, float within = 0.01f) {
+		Assert.True ((expected - actual).magnitude < within, $"expected {expected}, got {actual}");
+	}
+}
