@@ -26,7 +26,7 @@ public class BoxGravity : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider col){
-		if (col.tag == "BoxGravity") {
+		if (col.transform == gravity) {
 			gravity = null;
 		}
 	}

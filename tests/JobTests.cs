@@ -254,13 +254,4 @@ public class JobTests : SceneTest {
 		Run (4);
 		Assert.True (death == null);
 	}
-
-	static GameObject Bolt (string tag, Type script) {
-		GameObject impact = Asset ("Impact", typeof (ParticleSystem), typeof (ParticleGravity));
-		GameObject bolt = Make (tag, tag, V (0, 0, 0), script, typeof (Rigidbody), typeof (BoxCollider));
-		Make ("Emitter", "Untagged", V (0, 0, 0)).transform.parent = bolt.transform;
-		Host.RegisterAsset (tag, bolt);
-		script.GetField ("Particles").SetValue (bolt.GetComponent<MonoBehaviour> (), impact);
-		return bolt;
-	}
 }

@@ -28,9 +28,19 @@ public abstract class SceneTest {
 	protected static GameObject Box (Vector3 at, Quaternion rotation) {
 		GameObject box = Make ("Box", "BoxGravity", at, typeof (BoxCollider));
 		box.GetComponent<BoxCollider> ().isTrigger = true;
-		box.transform.localScale = V (10, 10, 10);
+		box.transform.localScale = V (20, 20, 20);
 		box.transform.rotation = rotation;
 		return box;
+	}
+
+	// A bolt prefab with its Emitter child and an impact prefab as its Particles.
+	protected static GameObject Bolt (string tag, Type script) {
+		GameObject impact = Asset ("Impact", typeof (ParticleSystem), typeof (ParticleGravity));
+		GameObject bolt = Make (tag, tag, V (0, 0, 0), script, typeof (Rigidbody), typeof (BoxCollider));
+		Make ("Emitter", "Untagged", V (0, 0, 0)).transform.parent = bolt.transform;
+		Host.RegisterAsset (tag, bolt);
+		script.GetField ("Particles").SetValue (bolt.GetComponent<MonoBehaviour> (), impact);
+		return bolt;
 	}
 
 	// The player at the origin, under a camera 5 units behind it that looks along +Z.
