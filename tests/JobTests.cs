@@ -27,7 +27,7 @@ public class JobTests : SceneTest {
 		GameObject laser = GameObject.FindGameObjectWithTag ("Laser");
 		Near (V (0, 0.5f, 2), laser.transform.position);
 		Vector3 toHit = V (0, 0, 19.5f) - V (0, 0.5f, 0);
-		Assert.True (Vector3.Cross (-laser.transform.forward, toHit.normalized).magnitude < 0.07f);
+		Near (toHit.normalized, -laser.transform.forward, 0.07f);
 		Assert.True (player.GetComponent<AudioSource> ().isPlaying);
 	}
 

@@ -30,7 +30,7 @@ public class RuleTests : SceneTest {
 		Host.SetInput ("Fire1", 1);
 		Run (0.12f);
 		Assert.Equal (1, Count ("Laser"));
-		Assert.True (Vector3.Cross (-GameObject.FindGameObjectWithTag ("Laser").transform.forward, V (0, 0, 1)).magnitude < 0.07f);
+		Near (V (0, 0, 1), -GameObject.FindGameObjectWithTag ("Laser").transform.forward, 0.07f);
 		Run (0.14f);
 		Assert.Equal (1, Count ("Laser"));
 		Run (0.1f);
@@ -186,19 +186,28 @@ public class RuleTests : SceneTest {
 	}
 
 	[Fact]
-	public void Orientation_rolls_through_0_0_180_from_a_side_box_to_the_upside_down_one () {
+	public void Orientation_rolls_through_0_0_180_to_the_upside_down_box_only_from_a_side_box () {
 		Make ("Camera", "MainCamera", V (0, 0, 0), typeof (Camera));
 		GameObject player = Make ("Player", "Friend", V (0, 0, 0), typeof (BoxGravity), typeof (Rigidbody), typeof (BoxCollider));
 		GameObject orientation = Make ("Orientation", "Untagged", V (0, 0, 0), typeof (PlayerOrientation));
 		Box (V (0, 0, 0), Quaternion.Euler (0, 0, 90));
 		Box (V (100, 0, 0), Quaternion.Euler (0, 180, 180));
+		Box (V (-100, 0, 0), Quaternion.Euler (0, 0, 0));
+		void MoveTo (float x) {
+			player.transform.position = V (x, 0, 0);
+			player.GetComponent<Rigidbody> ().velocity = V (0, 0, 0);
+		}
 		Run (1.1f);
-		player.transform.position = V (100, 0, 0);
-		player.GetComponent<Rigidbody> ().velocity = V (0, 0, 0);
+		MoveTo (100);
 		Run (0.5f);
 		Near (V (0, 0, 133.2f), orientation.transform.eulerAngles, 0.5f);
 		Run (0.6f);
 		Near (V (0, 0, 180), orientation.transform.eulerAngles, 0.5f);
+		MoveTo (-100);
+		Run (1.1f);
+		MoveTo (100);
+		Run (1.1f);
+		Near (V (0, 180, 180), orientation.transform.eulerAngles, 0.5f);
 	}
 
 	[Fact]
