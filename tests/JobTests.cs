@@ -31,26 +31,18 @@ public class JobTests : SceneTest {
 		Assert.True (player.GetComponent<AudioSource> ().isPlaying);
 	}
 
-	[Fact]
-	public void Laser_hit_costs_an_Enemy_10_HP_pushes_it_spawns_particles_and_ends_the_bolt () {
-		GameObject laser = Bolt ("Laser", typeof (Laser));
-		GameObject enemy = Make ("Enemy", "Enemy", V (0, 0, -10), typeof (CubeInfo), typeof (Rigidbody), typeof (BoxCollider));
-		UnityEngine.Object.Instantiate (laser, V (0, 0, 0), Quaternion.Euler (0, 0, 0));
+	[Theory]
+	[InlineData ("Laser", typeof (Laser), "Enemy")]
+	[InlineData ("RedLaser", typeof (RedLaser), "Friend")]
+	public void Bolt_hit_costs_its_foe_10_HP_pushes_it_spawns_particles_and_ends_the_bolt (string tag, Type script, string foeTag) {
+		GameObject bolt = Bolt (tag, script);
+		GameObject foe = Make ("Foe", foeTag, V (0, 0, -10), typeof (CubeInfo), typeof (Rigidbody), typeof (BoxCollider));
+		UnityEngine.Object.Instantiate (bolt, V (0, 0, 0), Quaternion.Euler (0, 0, 0));
 		Run (0.2f);
-		Assert.Equal (20, enemy.GetComponent<CubeInfo> ().HP);
-		Assert.True (enemy.GetComponent<Rigidbody> ().velocity.z < 0);
-		Assert.Equal (0, Count ("Laser"));
+		Assert.Equal (20, foe.GetComponent<CubeInfo> ().HP);
+		Assert.True (foe.GetComponent<Rigidbody> ().velocity.z < 0);
+		Assert.Equal (0, Count (tag));
 		Assert.NotNull (GameObject.Find ("Impact"));
-	}
-
-	[Fact]
-	public void RedLaser_hit_costs_a_Friend_10_HP_and_ends_the_bolt () {
-		GameObject laser = Bolt ("RedLaser", typeof (RedLaser));
-		GameObject friend = Make ("Friend", "Friend", V (0, 0, -10), typeof (CubeInfo), typeof (Rigidbody), typeof (BoxCollider));
-		UnityEngine.Object.Instantiate (laser, V (0, 0, 0), Quaternion.Euler (0, 0, 0));
-		Run (0.2f);
-		Assert.Equal (20, friend.GetComponent<CubeInfo> ().HP);
-		Assert.Equal (0, Count ("RedLaser"));
 	}
 
 	[Fact]
@@ -145,10 +137,7 @@ public class JobTests : SceneTest {
 
 	[Fact]
 	public void Menu_scene_sets_volume_and_cursor_spawns_both_sides_and_Cancel_reloads_it () {
-		Asset ("Red Shooter Cube").tag = "Enemy";
-		Asset ("Blue Shooter Cube").tag = "Friend";
-		foreach (string obstacle in new[] { "Obstacle1", "Obstacle2", "Obstacle3" })
-			Asset (obstacle);
+		MenuAssets ();
 		int built = 0;
 		Host.RegisterScene ("MainMenu", () => { built++; Make ("Menu", "Untagged", V (0, 0, 0), typeof (MainMenu)); });
 		SceneManager.LoadScene ("MainMenu");

@@ -155,10 +155,7 @@ public class RuleTests : SceneTest {
 
 	[Fact]
 	public void Menu_tops_a_side_up_with_8_at_10_left_and_not_at_11 () {
-		Asset ("Red Shooter Cube").tag = "Enemy";
-		Asset ("Blue Shooter Cube").tag = "Friend";
-		foreach (string obstacle in new[] { "Obstacle1", "Obstacle2", "Obstacle3" })
-			Asset (obstacle);
+		MenuAssets ();
 		Make ("Menu", "Untagged", V (0, 0, 0), typeof (MainMenu));
 		Run (0.02f);
 		GameObject[] red = GameObject.FindGameObjectsWithTag ("Enemy");

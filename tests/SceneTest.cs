@@ -33,6 +33,14 @@ public abstract class SceneTest {
 		return box;
 	}
 
+	// The shooter cubes of both sides and the obstacles that the menu spawns.
+	protected static void MenuAssets () {
+		Asset ("Red Shooter Cube").tag = "Enemy";
+		Asset ("Blue Shooter Cube").tag = "Friend";
+		foreach (string obstacle in new[] { "Obstacle1", "Obstacle2", "Obstacle3" })
+			Asset (obstacle);
+	}
+
 	// A bolt prefab with its Emitter child and an impact prefab as its Particles.
 	protected static GameObject Bolt (string tag, Type script) {
 		GameObject impact = Asset ("Impact", typeof (ParticleSystem), typeof (ParticleGravity));
