@@ -114,9 +114,6 @@ namespace UnityEngine {
 			t = Mathf.Clamp (t, 0, 1);
 			return new Color (p.r + (q.r - p.r) * t, p.g + (q.g - p.g) * t, p.b + (q.b - p.b) * t, p.a + (q.a - p.a) * t);
 		}
-
-		public override bool Equals (object o) => o is Color c && this == c;
-		public override int GetHashCode () => HashCode.Combine (r, g, b, a);
 	}
 
 	public static class Mathf {
