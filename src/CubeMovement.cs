@@ -32,6 +32,7 @@ public class CubeMovement : MonoBehaviour {
         enemyList = GameObject.FindGameObjectsWithTag(enemyTag);
         // Squared distances are compared, so only targets within about 316 units count.
         nearestDist = 100000;
+        nearestEnemy = null;
 
         for (int i = 0; i < enemyList.Length; i++)
         {
@@ -65,6 +66,9 @@ public class CubeMovement : MonoBehaviour {
 			}
 		} else if (enemyScript != null) {
 			findEnemy (enemyTag);
+			if (nearestEnemy == null) {
+				return;
+			}
             //normalizes value as a cahce for use later
 			enemyDir = nearestHeading.normalized;
 			cubeRigid = gameObject.GetComponent<Rigidbody> ();

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -55,11 +56,18 @@ public class JobTests : SceneTest {
 	}
 
 	[Fact]
-	public void CubeMovement_pushes_toward_the_nearest_Friend () {
-		GameObject cube = Make ("Enemy", "Enemy", V (0, 0, 0), typeof (CubeMovement), typeof (Rigidbody));
-		Make ("Player", "Friend", V (0, 0, 10), typeof (Player), typeof (CubeInfo), typeof (Rigidbody));
+	public void CubeMovement_pushes_toward_the_nearest_Friend_in_range () {
+		StringWriter errors = new StringWriter ();
+		Console.SetError (errors);
+		GameObject player = Pilot ();
+		GameObject cube = Make ("Enemy", "Enemy", V (0, 0, -10), typeof (CubeMovement), typeof (Rigidbody));
 		Run (0.02f);
-		Near (V (0, 0, 1), cube.GetComponent<Rigidbody> ().velocity.normalized);
+		Vector3 velocity = cube.GetComponent<Rigidbody> ().velocity;
+		Near (V (0, 0, 1), velocity.normalized);
+		player.transform.position = V (0, 0, 400);
+		Run (0.1f);
+		Near (velocity, cube.GetComponent<Rigidbody> ().velocity, 1e-6f);
+		Assert.Equal ("", errors.ToString ());
 	}
 
 	[Fact]
