@@ -47,6 +47,8 @@ public class PlayerOrientation : MonoBehaviour {
 				transform.rotation = Quaternion.Slerp(startRot, Quaternion.Euler(0,0,180), lerp);
 				if (lerp >= 1) {
 					active = false;
+					lerp = 0;
+					startRot = transform.rotation;
 				}
 			}
 
@@ -66,7 +68,7 @@ public class PlayerOrientation : MonoBehaviour {
 
 		} else{
 			// Outside every zone, the rotation blends back to identity.
-			if (active == true) {
+			if (gravity != script.gravity) {
 				lerp = 0;
 				startRot = transform.rotation;
 				gravity = script.gravity;

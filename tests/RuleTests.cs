@@ -131,6 +131,7 @@ public class RuleTests : SceneTest {
 		Asset ("RedLaser");
 		Make ("Shooter", "Enemy", V (0, 0, 0), typeof (ShootLaser), typeof (AudioSource), typeof (BoxCollider));
 		Make ("Foe", "Friend", V (10, 0, 0), typeof (BoxCollider));
+		Run (0.1f);
 		Make ("Wall", "Obstacle", V (5, 0, 0), typeof (BoxCollider)).transform.localScale = V (3, 3, 3);
 		Run (0.5f);
 		Assert.Equal (0, Count ("RedLaser"));
@@ -170,7 +171,7 @@ public class RuleTests : SceneTest {
 	}
 
 	[Fact]
-	public void Orientation_turns_back_to_no_rotation_outside_any_box () {
+	public void Orientation_turns_back_to_no_rotation_over_1_s_outside_any_box () {
 		Make ("Camera", "MainCamera", V (0, 0, 0), typeof (Camera));
 		Make ("Player", "Friend", V (0, 0, 0), typeof (BoxGravity), typeof (Rigidbody), typeof (BoxCollider));
 		GameObject orientation = Make ("Orientation", "Untagged", V (0, 0, 0), typeof (PlayerOrientation));
@@ -178,17 +179,20 @@ public class RuleTests : SceneTest {
 		Run (1.1f);
 		Near (V (-1, 0, 0), orientation.transform.up);
 		box.transform.position = V (100, 0, 0);
-		Run (0.04f);
+		Run (0.5f);
+		Near (V (-0.7071f, 0.7071f, 0), orientation.transform.up);
+		Run (0.52f);
 		Near (V (0, 1, 0), orientation.transform.up);
 	}
 
 	[Fact]
-	public void Orientation_rolls_through_0_0_180_to_the_upside_down_box_only_from_a_side_box () {
+	public void Orientation_rolls_through_0_0_180_to_the_upside_down_box_only_from_a_side_box_then_turns_to_it () {
 		Make ("Camera", "MainCamera", V (0, 0, 0), typeof (Camera));
 		GameObject player = Make ("Player", "Friend", V (0, 0, 0), typeof (BoxGravity), typeof (Rigidbody), typeof (BoxCollider));
 		GameObject orientation = Make ("Orientation", "Untagged", V (0, 0, 0), typeof (PlayerOrientation));
 		Box (V (0, 0, 0), Quaternion.Euler (0, 0, 90));
-		Box (V (100, 0, 0), Quaternion.Euler (0, 180, 180));
+		// Wide enough that the player is still in it when the turn ends.
+		Box (V (100, 0, 0), Quaternion.Euler (0, 180, 180)).transform.localScale = V (60, 60, 60);
 		Box (V (-100, 0, 0), Quaternion.Euler (0, 0, 0));
 		void MoveTo (float x) {
 			player.transform.position = V (x, 0, 0);
@@ -198,8 +202,8 @@ public class RuleTests : SceneTest {
 		MoveTo (100);
 		Run (0.5f);
 		Near (V (0, 0, 133.2f), orientation.transform.eulerAngles, 0.5f);
-		Run (0.6f);
-		Near (V (0, 0, 180), orientation.transform.eulerAngles, 0.5f);
+		Run (1.7f);
+		Near (V (0, 180, 180), orientation.transform.eulerAngles, 0.5f);
 		MoveTo (-100);
 		Run (1.1f);
 		MoveTo (100);
