@@ -66,6 +66,7 @@ public class ShootLaser : MonoBehaviour {
 
 		// Distances are squared. Starting at 100000 skips foes farther than about 316 units.
 		nearestDist = 100000;
+		nearestEnemy = null;
 
 
 		for (int i=0; i<enemyList.Length; i++) {
@@ -83,6 +84,7 @@ public class ShootLaser : MonoBehaviour {
 	}
 
 	void CheckLOS(){
+		inSight = false;
 
 		if (nearestEnemy != null) {
 			RaycastHit hit;
