@@ -92,6 +92,7 @@ public class Cube : MonoBehaviour {
 		// Compared against squared distances, so only enemies within about 316 units can be
 		// chosen.
 		nearestDist = 100000;
+		enemyScript = null;
 		for (int i = 0; i < enemyList.Length; i++) {
 			enemyPos = enemyList [i].transform.position;
 			enemyHeading = cubePos - enemyPos;
@@ -100,8 +101,6 @@ public class Cube : MonoBehaviour {
 				nearestDist = enemyDist;
 				nearestHeading = enemyHeading;
 				nearestEnemy = enemyList [i];
-				// enemyScript and nearestEnemy keep their last values when no enemy is found this
-				// pass.
 				enemyScript = nearestEnemy.GetComponent<CubeInfo> ();
 			}
 		}
