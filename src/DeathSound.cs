@@ -6,7 +6,7 @@ public class DeathSound : MonoBehaviour {
 	void Start () {
 		Object[] deathSounds = Resources.LoadAll ("deaths");
 		//choose random number out of audio clips
-		int randSound = Random.Range (1, 10);
+		int randSound = Random.Range (0, deathSounds.Length);
 		AudioSource audio = gameObject.GetComponent<AudioSource> ();
 		//choose random pitch
 		audio.pitch = Random.Range (0.8f, 1.2f);
