@@ -17,6 +17,7 @@ public class Obstacle : MonoBehaviour {
 	bool active = true;
 	float HP;
 	float LightIntensity;
+	float fullLightIntensity;
 	// Use this for initialization
 	void Start () {
 		shader = gameObject.GetComponentsInChildren<Renderer> ();
@@ -29,6 +30,7 @@ public class Obstacle : MonoBehaviour {
 			CubeInfo fInfo = gameObject.GetComponent<CubeInfo> ();
 			HP = fInfo.HP;
 			LightIntensity = gameObject.GetComponent<Light> ().intensity;
+			fullLightIntensity = LightIntensity;
 			resetTime = 5.0f;
 			break;
 		case("Enemy"):
@@ -38,6 +40,7 @@ public class Obstacle : MonoBehaviour {
 			CubeInfo eInfo= gameObject.GetComponent<CubeInfo> ();
 			HP = eInfo.HP;
 			LightIntensity = gameObject.GetComponent<Light> ().intensity;
+			fullLightIntensity = LightIntensity;
 			resetTime = 5.0f;
 			break;
 		case("Obstacle"):
@@ -64,10 +67,10 @@ public class Obstacle : MonoBehaviour {
 			active = false;
 			lerp = 0f;
 			// Core color scales by HP over 30; a 15 HP cube gets half brightness.
-			coreColor = coreColor * (HP / 30);
+			coreColor = Color.white * (HP / 30);
 			// Alpha above 1 is written directly into the Color.
 			coreColor.a = 100;
-			LightIntensity = LightIntensity * (HP / 30);
+			LightIntensity = fullLightIntensity * (HP / 30);
 		} 
 	}
 	//triggered collide sequence so that it won't activate each frame for messy animation
