@@ -43,8 +43,7 @@ public class Player : MonoBehaviour {
 		VerticalMovement ();
 
 		if (Input.GetButton ("Dampen")) {
-			Rigidbody a = gameObject.GetComponent<Rigidbody> ();
-			a.AddForce (-a.velocity * 2);
+			cubeRigid.AddForce (-cubeRigid.velocity * Drag);
 		}
 	}
 
@@ -128,7 +127,6 @@ public class Player : MonoBehaviour {
 	void VerticalMovement(){
 		if (Input.GetButton ("Jump") && info.HP>0) {
 			ForwardVector ();
-			Transform upV = Cam.transform;
 			float vert = Input.GetAxis ("Jump"); //1 or -1
 
 			if (gravity == false) {
