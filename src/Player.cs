@@ -54,9 +54,9 @@ public class Player : MonoBehaviour {
 		if (info.HP<=0) {
 			cubeRigid.AddExplosionForce (1000, transform.position, 10);
 
-			Object fire2 = Resources.Load("PlayDeath", typeof(GameObject));
+			Object deathEffect = Resources.Load("PlayDeath", typeof(GameObject));
 			if (active) {
-				Instantiate (fire2, transform.position, transform.rotation);
+				Instantiate (deathEffect, transform.position, transform.rotation);
 				active = false;
 			}
 
@@ -72,9 +72,9 @@ public class Player : MonoBehaviour {
 			Cursor.lockState = CursorLockMode.Locked;
 			delay = 0.2f;
 			delay += Time.time;
-			AudioSource a = gameObject.GetComponent<AudioSource>();
-			a.pitch = Random.Range(0.9f,1);
-			a.Play();
+			AudioSource audio = gameObject.GetComponent<AudioSource>();
+			audio.pitch = Random.Range(0.9f,1);
+			audio.Play();
 
 			// Mask 1 limits the cast to layer 0, triggers are ignored, and range is 1500 units.
 			Physics.Raycast (Cam.transform.position, Cam.transform.forward, out hit, 1500, 1, QueryTriggerInteraction.Ignore);
@@ -87,10 +87,10 @@ public class Player : MonoBehaviour {
 			}
 			laserRot = Quaternion.LookRotation(laserHeading.normalized);
 
-			Object Laser = Resources.Load ("Laser", typeof(GameObject));
+			Object laser = Resources.Load ("Laser", typeof(GameObject));
 			// Spread of up to 2 degrees either way on each axis.
-			Quaternion newQ = Quaternion.Euler(new Vector3(Random.Range(min, max), Random.Range(min, max), Random.Range(min, max)));
-			Instantiate (Laser, gameObject.transform.position + (Cam.transform.forward*2)+Cam.transform.up/2f, laserRot*newQ);
+			Quaternion spread = Quaternion.Euler(new Vector3(Random.Range(min, max), Random.Range(min, max), Random.Range(min, max)));
+			Instantiate (laser, gameObject.transform.position + (Cam.transform.forward*2)+Cam.transform.up/2f, laserRot*spread);
 		}
 	}
 

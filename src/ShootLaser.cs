@@ -49,13 +49,13 @@ public class ShootLaser : MonoBehaviour {
 			delay = Random.Range(0.2f,1);
 			delay += Time.time;
 
-			Quaternion newQ = Quaternion.Euler(new Vector3(Random.Range(min, max), Random.Range(min, max), Random.Range(min, max)));
+			Quaternion spread = Quaternion.Euler(new Vector3(Random.Range(min, max), Random.Range(min, max), Random.Range(min, max)));
 			// nearestHeading points from the foe to this cube, so the bolt spawns 2 units toward
 			// the foe.
-			Instantiate (laser, gameObject.transform.position+ nearestHeading.normalized*-2, Quaternion.LookRotation(nearestHeading.normalized)*newQ);
-			AudioSource a = gameObject.GetComponent<AudioSource>();
-			a.pitch = Random.Range(0.9f,1);
-			a.Play();
+			Instantiate (laser, gameObject.transform.position+ nearestHeading.normalized*-2, Quaternion.LookRotation(nearestHeading.normalized)*spread);
+			AudioSource audio = gameObject.GetComponent<AudioSource>();
+			audio.pitch = Random.Range(0.9f,1);
+			audio.Play();
 		}
 	}
 
