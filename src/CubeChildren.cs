@@ -4,7 +4,7 @@ using UnityEngine;
 public class CubeChildren : MonoBehaviour {
 	private float Drag = 0.5f;
 	private float deathForce = 1000.0f;
-	private CubeInfo enemyParentScript;
+	private CubeInfo parentScript;
 	private Rigidbody CubeRigid;
 	private BoxCollider Col;
 	private float scale;
@@ -15,7 +15,7 @@ public class CubeChildren : MonoBehaviour {
     // Use this for initialization
     //find parent script and init vars
     void Start () {
-		enemyParentScript = gameObject.GetComponentInParent<CubeInfo> ();
+		parentScript = gameObject.GetComponentInParent<CubeInfo> ();
 		Col = gameObject.GetComponent<BoxCollider> ();
 		// Collider stays off while the piece is part of the parent and is switched on only once it
 		// breaks away.
@@ -25,7 +25,7 @@ public class CubeChildren : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		//check the parent tag for death when it is self
-		if (enemyParentScript.HP <= 0) {
+		if (parentScript.HP <= 0) {
 			dead = true;
 		}
 		//do cool shenanagins when cube children enable to look cool
@@ -48,7 +48,7 @@ public class CubeChildren : MonoBehaviour {
 			rend.material.SetColor ("_Color", finalColor);
 		}
 		// activated makes the break-away run only once per piece.
-		if(enemyParentScript.HP <= 0 && activated){
+		if(parentScript.HP <= 0 && activated){
 			NoHealth ();
 		}
 	}
@@ -67,8 +67,8 @@ public class CubeChildren : MonoBehaviour {
 		CubeRigid.angularDrag = 0;
 		Col.size = new Vector3 (1, 1, 1);
 		CubeRigid.AddTorque (new Vector3 (Random.Range(0f, 100f),Random.Range(0f, 100f),Random.Range(0f, 100f)));
-		GameObject sparks  = (GameObject) Instantiate (Resources.Load ("FireTrail"), gameObject.transform.position + new Vector3(0, 0.3f, 0), gameObject.transform.rotation);
-		sparks.transform.parent = gameObject.transform;
+		GameObject fireTrail  = (GameObject) Instantiate (Resources.Load ("FireTrail"), gameObject.transform.position + new Vector3(0, 0.3f, 0), gameObject.transform.rotation);
+		fireTrail.transform.parent = gameObject.transform;
 		// Pieces are removed 7 seconds after breaking away, after the 4-second shrink ends.
 		Destroy (gameObject, 7.0f);
 	}

@@ -40,15 +40,15 @@ public class PlayerChildren : MonoBehaviour {
 
 			colorLerp += 0.5f*Time.deltaTime;
 			colorLerp = Mathf.Clamp (colorLerp, 0, 1);
-			Renderer a = gameObject.GetComponent<Renderer>();
-			float c = Mathf.Lerp (5, 0, colorLerp);
-			// Red stays at 100. Green, blue and alpha follow c, giving emission values above 1.
-			Color b = new Color (0, 100, 100);
-			b.b = c;
-			b.g = c;
-			b.a = c;
-			a.material.SetColor ("_EmissionColor", b);
-			a.material.SetColor ("_Color", b);
+			Renderer rend = gameObject.GetComponent<Renderer>();
+			float emission = Mathf.Lerp (5, 0, colorLerp);
+			// Red stays at 0. Green, blue and alpha follow emission, giving values above 1.
+			Color finalColor = new Color (0, 100, 100);
+			finalColor.b = emission;
+			finalColor.g = emission;
+			finalColor.a = emission;
+			rend.material.SetColor ("_EmissionColor", finalColor);
+			rend.material.SetColor ("_Color", finalColor);
 		}
 	}
 		
@@ -69,9 +69,9 @@ public class PlayerChildren : MonoBehaviour {
 		CubeRigid.AddTorque (new Vector3 (Random.Range (0f, 100f), Random.Range (0f, 100f), Random.Range (0f, 100f)));
 
 
-		GameObject smoke2 = Instantiate(Resources.Load("FireTrail"),gameObject.transform.position + new Vector3(0,0.3f,0),gameObject.transform.rotation) as GameObject;
-		smoke2.transform.parent =gameObject.transform;
-		smoke2.GetComponent<ParticleSystemRenderer> ().material.SetColor("_EmissionColor", Color.cyan);
+		GameObject fireTrail = Instantiate(Resources.Load("FireTrail"),gameObject.transform.position + new Vector3(0,0.3f,0),gameObject.transform.rotation) as GameObject;
+		fireTrail.transform.parent =gameObject.transform;
+		fireTrail.GetComponent<ParticleSystemRenderer> ().material.SetColor("_EmissionColor", Color.cyan);
 
 		Destroy (gameObject, 7);
 	}
