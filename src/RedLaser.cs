@@ -34,20 +34,20 @@ public class RedLaser : MonoBehaviour {
 		// The destroy is deferred to LateUpdate.
 		dead = true;
 
-		GameObject smoke = Instantiate (Particles,source.position,gameObject.transform.rotation) as GameObject;
-		ParticleGravity par = smoke.GetComponent<ParticleGravity> ();
+		GameObject particle = Instantiate (Particles,source.position,gameObject.transform.rotation) as GameObject;
+		ParticleGravity particleGravity = particle.GetComponent<ParticleGravity> ();
 		// Hands the gravity-zone state to the impact particles.
-		par.inTrigger = gravity;
-		par.gravity = gDir;
+		particleGravity.inTrigger = gravity;
+		particleGravity.gravity = gDir;
 
 		if (col.gameObject.tag == "Friend") {		
-			CubeInfo script = col.gameObject.GetComponent<CubeInfo>();
+			CubeInfo friendScript = col.gameObject.GetComponent<CubeInfo>();
 			// Each hit costs a Friend 10 HP and pushes it along the bolt's travel direction.
-			script.HP -= 10;
+			friendScript.HP -= 10;
 
-			Vector3 dir1 = gameObject.transform.forward;
-			Rigidbody rigid1 = col.gameObject.GetComponent<Rigidbody>();
-			rigid1.AddForce (-dir1.normalized * pushForce);
+			Vector3 force = gameObject.transform.forward;
+			Rigidbody friendRigidbody = col.gameObject.GetComponent<Rigidbody>();
+			friendRigidbody.AddForce (-force.normalized * pushForce);
 		}
 	}
 
