@@ -13,14 +13,14 @@ public class Obstacle : MonoBehaviour {
 	Color color;
 	Color coreColor;
 	float resetTime;
-	Renderer[] shader;
+	Renderer[] renderers;
 	bool active = true;
 	float HP;
 	float LightIntensity;
 	float fullLightIntensity;
 	// Use this for initialization
 	void Start () {
-		shader = gameObject.GetComponentsInChildren<Renderer> ();
+		renderers = gameObject.GetComponentsInChildren<Renderer> ();
 		//determins what color the obstacles will be foundationally based on tag
 		switch (gameObject.tag) {
 		case ("Friend"):
@@ -104,11 +104,11 @@ public class Obstacle : MonoBehaviour {
 		lerp += resetTime * Time.deltaTime;
 		color = Color.Lerp (changeColor, resetColor, lerp);
 
-		for (int i = 0; i < shader.Length; i++) {
+		for (int i = 0; i < renderers.Length; i++) {
 			gameObject.GetComponent<Renderer> ().material.SetColor ("_Color", color);
 			gameObject.GetComponent<Renderer> ().material.SetColor ("_EmissionColor", color);
 			// Children get the core color while this object's own renderer gets the fade color.
-			shader [i].material.SetColor ("_EmissionColor", coreColor);
+			renderers [i].material.SetColor ("_EmissionColor", coreColor);
 		}
 	}
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class PlayerOrientation : MonoBehaviour {
 
 	GameObject player;
-	BoxGravity script;
+	BoxGravity gravityScript;
 	float rotSpeed = 1f;
 	float lerp;
 	Transform gravity;
@@ -20,7 +20,7 @@ public class PlayerOrientation : MonoBehaviour {
 
 	void Start () {
 		player=GameObject.Find("Player");
-		script = player.GetComponent<BoxGravity>();
+		gravityScript = player.GetComponent<BoxGravity>();
 		camScript = Camera.main.GetComponent<CameraOrbitCopy>();
 	}
 
@@ -29,12 +29,12 @@ public class PlayerOrientation : MonoBehaviour {
 			transform.position = player.transform.position;
 		}
 
-		if (script.gravity != null) {
+		if (gravityScript.gravity != null) {
 			// Entering a new zone restarts the blend from the current rotation.
-			if (gravity != script.gravity) {
+			if (gravity != gravityScript.gravity) {
 				lerp = 0;
 				startRot = transform.rotation;
-				gravity = script.gravity;
+				gravity = gravityScript.gravity;
 			}
 
 			// isX still describes the previous zone at this point. Going from a 90 or 270 z zone
@@ -60,7 +60,7 @@ public class PlayerOrientation : MonoBehaviour {
 
 			lerp += Time.deltaTime * rotSpeed;
 
-			if (script.gravity.rotation.eulerAngles.AlmostEquals (new Vector3 (0, 0, 90), 1f) || script.gravity.rotation.eulerAngles.AlmostEquals (new Vector3 (0, 0, 270), 1f)) {
+			if (gravityScript.gravity.rotation.eulerAngles.AlmostEquals (new Vector3 (0, 0, 90), 1f) || gravityScript.gravity.rotation.eulerAngles.AlmostEquals (new Vector3 (0, 0, 270), 1f)) {
 				isX = true;
 			} else {
 				isX = false;
@@ -68,10 +68,10 @@ public class PlayerOrientation : MonoBehaviour {
 
 		} else{
 			// Outside every zone, the rotation blends back to identity.
-			if (gravity != script.gravity) {
+			if (gravity != gravityScript.gravity) {
 				lerp = 0;
 				startRot = transform.rotation;
-				gravity = script.gravity;
+				gravity = gravityScript.gravity;
 				active = false;
 			}
 			lerp += Time.deltaTime * rotSpeed;
